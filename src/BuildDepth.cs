@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class BuildDepth : MonoBehaviour
+{
+    public int Depth;
+    
+    void Start()
+    {
+        
+    }
+
+    
+    void Update()
+    {
+        
+    }
+}

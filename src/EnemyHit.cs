@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class EnemyHit : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+
+    void Update()
+    {
+        
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InitializeObject : MonoBehaviour
+{
+    public int id;
+    void Start()
+    {
+    }
+}

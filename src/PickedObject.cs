@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class PickedObject : MonoBehaviour
+{
+    public int type = 1;
+
+    void Start()
+    {
+    }
+}

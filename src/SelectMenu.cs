@@ -1,0 +1,36 @@
+using UnityEngine;
+using UnityEngine.Serialization;
+
+
+public class SelectMenu : MonoBehaviour
+{
+
+    public GameObject[] Menus;
+
+    void Start()
+    {
+        foreach (var VARIABLE in Menus)
+        {
+            VARIABLE.SetActive(false);
+        }
+
+        Menus[0].SetActive(true);
+        AdsWrapper.ShowAds(3f);
+    }
+
+
+    void Update()
+    {
+
+    }
+
+    public void SetActiveMenu(int idMenu)
+    {
+        foreach (var VARIABLE in Menus)
+        {
+            VARIABLE.SetActive(false);
+        }
+
+        Menus[idMenu].SetActive(true);
+    }
+}
