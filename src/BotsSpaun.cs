@@ -37,7 +37,7 @@ public class BotsSpaun : MonoBehaviour
         
         if (timer >= timeToSpaun && currentEnemySpawn < maxEnemySpawned)
         {
-            int r = Random.Range(0, enemys.Length - 1);
+            int r = Random.Range(0, enemys.Length);
             Spaun(enemys[r]);
             currentEnemySpawn++;
         }

@@ -111,12 +111,17 @@ public class EnviropmentSpaun : MonoBehaviour
 
     public void SpaunPickedObjects() // regular func
     {
+        Spaun(pickedObjs[UnityEngine.Random.Range(0, pickedObjs.Length)]);
     }
 
 
 
     public void SpawnDaylyObjects()
     {
+        for (int i = 0; i < countPicked; i++)
+        {
+            SpaunPickedObjects();
+        }
     }
 
     public void Spaun(GameObject g)
@@ -266,6 +271,7 @@ public class EnviropmentSpaun : MonoBehaviour
             if (Ground.GetChild(i).position == pos)
             {
                 isGroundDelete[i] = true;
+                Ground.GetChild(i).GetComponent<GroundDestroy>().destroyObject();
                 Ground.GetChild(i).gameObject.SetActive(false);
                 break;
             }
