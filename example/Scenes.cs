@@ -339,6 +339,7 @@ public static class Scenes
         bots.litleEnemy = litle;
         bots.player = player;
         bots.PlaceToSpawn = enemies.transform;
+        bots.timeToSpaun = 15;
         EnviropmentSpaun es = cam.AddComponent<EnviropmentSpaun>();
         es.groundWidth = Width;
         es.groundDepth = Depth;

@@ -40,12 +40,15 @@ public class CanvasTests : Play
         Run("down ButtonLeft", "wait 10", "up ButtonLeft", "click CraftButton", "click TorchRecipe", "click PlankRecipe", "click CloseCraft");
         Run("click Tool2", "wait 50", "click PauseButton", "click Save");
         float time = OnCamera<Timer>().GetTime();
+        (int, int) saved = (PlayerState.GetTree(), PlayerState.GetCoal());
         int things = Count("Enviropment");
+        PlayerState.AddTree(5);
+        PlayerState.AddExp(3);
         Run("click Continue", "click Tool0", "down ButtonRight", "wait 30", "up ButtonRight", "click PauseButton", "click Load", "wait 2");
         Assert.Equal(-0.9f, Player.position.x, 3);
         Assert.Equal(-1f, Player.localScale.x);
         Assert.Equal(7, PlayerState.GetExp());
-        Assert.Equal((0, 1), (PlayerState.GetTree(), PlayerState.GetCoal()));
+        Assert.Equal(saved, (PlayerState.GetTree(), PlayerState.GetCoal()));
         Assert.Equal(2, PlayerState.GetInstrument());
         Assert.Equal(time, OnCamera<Timer>().GetTime());
         Assert.Equal(1, Count("Enemies"));
@@ -53,7 +56,7 @@ public class CanvasTests : Play
         Assert.False(Find("Ground").transform.GetChild(5).gameObject.activeSelf);
         Assert.True(Shown("Tool3"));
         Run("click BagButton");
-        Assert.Equal("1", SlotCount(3));
+        Assert.Equal("1", CountOf("Plank"));
     }
 
     [Fact]
@@ -63,12 +66,12 @@ public class CanvasTests : Play
         PlayerState.AddTree(3);
         int things = Count("Enviropment");
         Run("click BagButton", "click Drop");
-        Assert.Equal("5", SlotCount(0));
+        Assert.Equal("5", CountOf("Wood"));
         Assert.Equal(things, Count("Enviropment"));
         Run("click Slot0", "click Drop");
         Assert.Equal("Wood", TextOf("InfoText"));
         Assert.Equal("Wood", Get<Image>("InfoImage").sprite.name);
-        Assert.Equal("4", SlotCount(0));
+        Assert.Equal("4", CountOf("Wood"));
         Assert.Equal(4, PlayerState.GetTree());
         Transform dropped = Find("Enviropment").transform.GetChild(things);
         Assert.Equal("Wood", dropped.name);
@@ -95,7 +98,7 @@ public class CanvasTests : Play
         Assert.Equal("1", TextOf("BuildCount"));
         Run("mouseup", "click StopBuild", "click BagButton");
         Assert.False(Shown("StopBuild"));
-        Assert.Equal("1", SlotCount(4));
+        Assert.Equal("1", CountOf("Plank"));
     }
 
     [Fact]
@@ -107,7 +110,7 @@ public class CanvasTests : Play
         Assert.NotEqual(Color.white, Get<Image>("CrystalRecipe").color);
         Run("click CrystalRecipe", "click PlankRecipe", "click CloseCraft", "click BagButton");
         Assert.Equal((1, 0), (PlayerState.GetTree(), PlayerState.GetAbstractRes()));
-        Assert.Equal("1", SlotCount(4));
+        Assert.Equal("1", CountOf("Plank"));
         Bag bag = OnCamera<SaveGame>().bag;
         foreach (GameObject item in bag.Objects)
             bag.AddToBag(item);

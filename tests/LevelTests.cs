@@ -127,6 +127,7 @@ public class LevelTests : Play
         Assert.Equal("DAY:1", TextOf("Day"));
         Run("wait 1700");
         Assert.Equal("DAY:2", TextOf("Day"));
+        Assert.Equal(14f, OnCamera<BotsSpaun>().timeToSpaun);
         Assert.Equal(things + 2 + 7, Count("Enviropment"));
     }
 
@@ -134,14 +135,15 @@ public class LevelTests : Play
     public void EnemiesSpawnBesideThePlayerUpToTheMaximum()
     {
         NewGame();
-        OnCamera<BotsSpaun>().maxEnemySpawned = 2;
-        Run("wait 99");
+        OnCamera<BotsSpaun>().maxEnemySpawned = 1;
+        Run("wait 95");
         Assert.Equal(0, Count("Enemies"));
-        Run("wait 3");
+        Run("wait 10");
         Transform enemy = Find("Enemies").transform.GetChild(0);
         Assert.InRange(System.Math.Abs(enemy.position.x), 14.3f, 14.5f);
-        Run("wait 500");
-        Assert.Equal(2, Count("Enemies"));
+        Run("wait 800");
+        Assert.True(PlayerState.GetHealth() > 0);
+        Assert.Equal(1, Count("Enemies"));
     }
 
     [Fact]

@@ -36,7 +36,11 @@ public abstract class Play
     protected static T OnCamera<T>() => Camera.main.GetComponent<T>();
     protected static Transform Player => Find("Player").transform;
     protected static string TextOf(string name) => Find(name).GetComponentInChildren<Text>().text;
-    protected static string SlotCount(int slot) => Find("Slot" + slot).transform.GetChild(1).GetComponentInChildren<Text>().text;
+
+    /// <summary>The count shown on the bag slot whose icon is the item's.</summary>
+    protected static string CountOf(string item)
+        => Enumerable.Range(0, 15).Select(i => Find("Slot" + i).transform.GetChild(1)).First(t => t.GetComponent<Image>().sprite?.name == item).GetComponentInChildren<Text>().text;
+
     protected static int Count(string container) => Find(container).transform.Cast<Transform>().Count(t => t.gameObject.activeSelf);
 
     protected static GameObject Spawn(GameObject prefab, float x, float y, string container)
