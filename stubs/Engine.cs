@@ -64,6 +64,8 @@ namespace UnityEngine
             this.name = name;
             Engine.objects.Add(this);
             AddComponent(types.FirstOrDefault(t => typeof(Transform).IsAssignableFrom(t)) ?? typeof(Transform));
+            foreach (Type t in types.Where(t => !typeof(Transform).IsAssignableFrom(t)))
+                AddComponent(t);
         }
 
         public Transform transform => (Transform)components[0];
