@@ -226,6 +226,7 @@ namespace UnityEngine
         static bool building;
         static int frames;
         static readonly string[] messageNames = { "Awake", "OnEnable", "Start", "FixedUpdate", "Update", "LateUpdate", "OnDisable", "OnTriggerEnter2D" };
+        internal const int AwakeMessage = 0, OnEnableMessage = 1, StartMessage = 2, FixedUpdateMessage = 3, UpdateMessage = 4, LateUpdateMessage = 5, OnDisableMessage = 6, TriggerMessage = 7;
         static readonly Dictionary<Type, MethodInfo[]> messageCache = new Dictionary<Type, MethodInfo[]>();
 
         /// <summary>Removes every object of the current scene and builds scene index from the host's table.</summary>
@@ -268,20 +269,20 @@ namespace UnityEngine
                 if (b.live && !b.started)
                 {
                     b.started = true;
-                    Invoke(b, 2);
+                    Invoke(b, StartMessage);
                 }
             }
             if (Time.timeScale > 0)
             {
-                Call(3);
+                Call(FixedUpdateMessage);
                 Physics2D.Step();
             }
-            Call(4);
+            Call(UpdateMessage);
             foreach (Animator a in animators.ToArray())
                 if (a.enabled && !a.destroyed && a.gameObject.activeInHierarchy)
                     a.Step();
             DG.Tweening.DOTween.Step(Time.deltaTime);
-            Call(5);
+            Call(LateUpdateMessage);
             foreach (GameObject go in destroyQueue.ToArray())
                 Kill(go);
             if (destroyQueue.Count > 0)
@@ -343,13 +344,13 @@ namespace UnityEngine
             if (active && !m.awoken)
             {
                 m.awoken = true;
-                Invoke(m, 0);
+                Invoke(m, AwakeMessage);
             }
             bool live = m.gameObject.activeInHierarchy && m.enabled && !m.destroyed;
             if (live != m.live)
             {
                 m.live = live;
-                Invoke(m, live ? 1 : 6);
+                Invoke(m, live ? OnEnableMessage : OnDisableMessage);
             }
         }
 
@@ -370,7 +371,7 @@ namespace UnityEngine
             foreach (MonoBehaviour m in go.components.OfType<MonoBehaviour>().Where(m => m.live))
             {
                 m.live = false;
-                Invoke(m, 6);
+                Invoke(m, OnDisableMessage);
             }
             go.destroyed = true;
             go.components.ForEach(c => c.destroyed = true);
@@ -453,7 +454,7 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Tab, Space, Escape, Return
+        None, Tab
     }
 
     /// <summary>Input as the host sets it: the left mouse button, its screen pixel, the held keys.</summary>
@@ -565,10 +566,7 @@ namespace UnityEngine
         public float progress { get; internal set; }
     }
 
-    public class PlayerPrefsException : Exception
-    {
-        public PlayerPrefsException(string message) : base(message) { }
-    }
+    public class PlayerPrefsException : Exception { }
 
     public class RangeAttribute : Attribute
     {

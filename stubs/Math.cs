@@ -71,7 +71,6 @@ namespace UnityEngine
         public static Color red => new Color(1, 0, 0);
         public static Color white => new Color(1, 1, 1);
         public static Color yellow => new Color(1, 0.92f, 0.016f);
-        public override string ToString() => $"RGBA({r:0.000}, {g:0.000}, {b:0.000}, {a:0.000})";
     }
 
     public static class Mathf

@@ -153,7 +153,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour m in self.gameObject.components.OfType<MonoBehaviour>().ToArray())
                 if (!m.destroyed && self.gameObject.activeInHierarchy)
-                    Engine.Invoke(m, 7, other);
+                    Engine.Invoke(m, Engine.TriggerMessage, other);
         }
     }
 }
