@@ -15,8 +15,9 @@ namespace DG.Tweening
         internal float duration, elapsed;
         internal Action<float> apply;
         internal Action onComplete;
+        internal bool done;
 
-        public void Kill() => DOTween.tweens.Remove(this);
+        public void Kill() => done = true;
     }
 
     public class Tweener : Tween { }
@@ -36,22 +37,15 @@ namespace DG.Tweening
         {
             foreach (Tween t in tweens.ToArray())
             {
-                if (!tweens.Contains(t))
+                if (t.done || (t.done = t.target == null))
                     continue;
-                if (t.target == null)
-                {
-                    tweens.Remove(t);
-                    continue;
-                }
                 t.elapsed += deltaTime;
                 float k = t.duration <= 0 ? 1 : Math.Min(1, t.elapsed / t.duration);
                 t.apply(k);
-                if (k >= 1)
-                {
-                    tweens.Remove(t);
+                if (t.done = k >= 1)
                     t.onComplete?.Invoke();
-                }
             }
+            tweens.RemoveAll(t => t.done);
         }
     }
 

@@ -237,13 +237,7 @@ namespace UnityEngine
                 go.destroyed = true;
                 go.components.ForEach(c => c.destroyed = true);
             }
-            objects.Clear();
-            behaviours.Clear();
-            colliders.Clear();
-            bodies.Clear();
-            animators.Clear();
-            cameras.Clear();
-            destroyQueue.Clear();
+            Prune();
             DG.Tweening.DOTween.tweens.Clear();
             Physics2D.touching.Clear();
             pendingScene = -1;
@@ -286,15 +280,7 @@ namespace UnityEngine
             foreach (GameObject go in destroyQueue.ToArray())
                 Kill(go);
             if (destroyQueue.Count > 0)
-            {
-                destroyQueue.Clear();
-                objects.RemoveAll(o => o.destroyed);
-                behaviours.RemoveAll(o => o.destroyed);
-                colliders.RemoveAll(o => o.destroyed);
-                bodies.RemoveAll(o => o.destroyed);
-                animators.RemoveAll(o => o.destroyed);
-                cameras.RemoveAll(o => o.destroyed);
-            }
+                Prune();
             if (pendingAsync?.progress >= 1)
             {
                 pendingAsync = null;
@@ -304,6 +290,18 @@ namespace UnityEngine
                 pendingAsync.progress += 0.5f;
             if (pendingScene >= 0)
                 Load(pendingScene);
+        }
+
+        /// <summary>Drops destroyed objects from the registries.</summary>
+        static void Prune()
+        {
+            destroyQueue.Clear();
+            objects.RemoveAll(o => o.destroyed);
+            behaviours.RemoveAll(o => o.destroyed);
+            colliders.RemoveAll(o => o.destroyed);
+            bodies.RemoveAll(o => o.destroyed);
+            animators.RemoveAll(o => o.destroyed);
+            cameras.RemoveAll(o => o.destroyed);
         }
 
         static void Call(int message)
