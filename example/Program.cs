@@ -18,6 +18,7 @@ public static class Host
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
             Run(line);
+        PlayerPrefs.Save();
     }
 
     /// <summary>Loads the menu scene and runs its first frame.</summary>

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Runtime.Serialization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -77,12 +78,15 @@ public class MenuTests : Play
     public void DeleteSaveClearsTheMarkAndHidesContinue()
     {
         PlayerPrefs.SetInt("1IsSave", 1);
+        File.Delete("playerprefs.txt");
         Host.Start();
         Run("click Play");
         Assert.True(Shown("Continue1"));
-        Run("click Delete1");
+        Console.SetIn(new StringReader("click Play\nclick Delete1\n"));
+        Host.Main();
         Assert.False(Shown("Continue1"));
         Assert.Equal(0, PlayerPrefs.GetInt("1IsSave"));
+        Assert.Contains("i\t1IsSave\t0", File.ReadAllLines("playerprefs.txt"));
     }
 
     [Fact]
