@@ -145,7 +145,17 @@ public class Bag : MonoBehaviour
                             if (resources[k] == 0)
                             {
                                 itemsID[i, j] = -1;
+                                currentItemID = -1;
+                                currentCountObjects--;
                                 RefreshTable();
+
+                                isFull = false;
+                                ButtonCraft.color = Color.white;
+                                items[curI, curJ].GetComponent<Outline>().enabled = false;
+                                bagInfo.RemoveInfo();
+                                // The repack moved the next item into this slot, so it is matched
+                                // again from the first resource.
+                                k = -1;
                             }
                         }
                     }
@@ -235,9 +245,9 @@ public class Bag : MonoBehaviour
                     }
                 }
 
-                // No stack exists yet, so the item takes the next free slot; for example, with 7
-                // slots used it goes to row 1, column 2.
-                if (!isDuplicate)
+                // No stack exists yet, so the item takes the next free slot if one is left; for
+                // example, with 7 slots used it goes to row 1, column 2.
+                if (!isDuplicate && currentCountObjects < countRows * countCols)
                 {
                     countElement[currentCountObjects / countCols, currentCountObjects % countCols]++;
                     countElementText[currentCountObjects / countCols, currentCountObjects % countCols].text = countElement[currentCountObjects / countCols, currentCountObjects % countCols].ToString();

@@ -94,6 +94,7 @@ public class BotsSpaun : MonoBehaviour
                         PlayerPrefs.GetFloat(scenIDstr + "enemy" + i.ToString() + "PosY"),
                         PlayerPrefs.GetFloat(scenIDstr + "enemy" + i.ToString() + "PosZ")),
                     default(Quaternion), PlaceToSpawn);
+            currentEnemySpawn++;
         }
     }
 

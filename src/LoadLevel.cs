@@ -16,7 +16,8 @@ public class LoadLevel : MonoBehaviour
 
     void Update()
     {
-        LoadSlider.value = ao.progress;
+        if (ao != null)
+            LoadSlider.value = ao.progress;
     }
 
     public void StartLoad(int id)

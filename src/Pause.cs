@@ -29,7 +29,7 @@ public class Pause : MonoBehaviour
 
     void Update()
     {
-        if (Time.realtimeSinceStartup%120 == 0)
+        if (Time.realtimeSinceStartup%120 < (Time.realtimeSinceStartup - Time.unscaledDeltaTime)%120)
         {
             AdsWrapper.ShowAds();
         }

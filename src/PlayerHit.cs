@@ -102,7 +102,7 @@ public class PlayerHit : MonoBehaviour {
                 for(int i = 1; i < hits.Length; i++)
                 {
                     if(hits[i].transform != null)
-                        if (hits[i].transform.Equals(hits[0].transform))
+                        if (System.Array.FindIndex(hits, 0, i, hit => hits[i].transform.Equals(hit.transform)) >= 0)
                             continue;
 
                     Damaged(hits[i]);

@@ -61,7 +61,7 @@ public class PlayerState : MonoBehaviour
     void Update()
     {
         if (!pause.GetPause()) {
-            t += Time.fixedDeltaTime;
+            t += Time.deltaTime;
         }
         if(t >= 1)
         {

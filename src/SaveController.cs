@@ -30,7 +30,7 @@ public class SaveController
 				return false;
 			}
 
-			return true;
+			return SPlayerPrefs.GetBool("ShowedTutorial");
 		}
 
 		set{

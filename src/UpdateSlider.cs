@@ -21,19 +21,19 @@ public class UpdateSlider : MonoBehaviour
     void Update()
     {
 
-        sliderHealth.value = PlayerState.GetHealth();
         sliderHealth.maxValue = PlayerState.GetStartHealth();
+        sliderHealth.value = PlayerState.GetHealth();
 
         // The text reads back the slider's own value, which Slider keeps within its min and max.
         sliderHealth.GetComponentInChildren<Text>().text = sliderHealth.value + "/" + sliderHealth.maxValue;
 
-        sliderFood.value = PlayerState.GetFood();
         sliderFood.maxValue = PlayerState.GetStartFood();
+        sliderFood.value = PlayerState.GetFood();
 
         sliderFood.GetComponentInChildren<Text>().text = sliderFood.value + "/" + sliderFood.maxValue;
 
-        sliderWater.value = PlayerState.GetWater();
         sliderWater.maxValue = PlayerState.GetStartWater();
+        sliderWater.value = PlayerState.GetWater();
 
         sliderWater.GetComponentInChildren<Text>().text = sliderWater.value + "/" + sliderWater.maxValue;
     }

@@ -256,6 +256,7 @@ namespace UnityEngine
         {
             frames++;
             Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
+            Time.unscaledDeltaTime = Time.fixedDeltaTime;
             Time.unscaledTime = Time.realtimeSinceStartup = frames * Time.fixedDeltaTime;
             Time.time += Time.deltaTime;
             foreach (MonoBehaviour b in behaviours.ToArray())
@@ -446,7 +447,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float deltaTime, time, unscaledTime, realtimeSinceStartup;
+        public static float deltaTime, unscaledDeltaTime, time, unscaledTime, realtimeSinceStartup;
         public static readonly float fixedDeltaTime = 0.02f;
     }
 

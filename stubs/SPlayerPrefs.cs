@@ -10,6 +10,7 @@ public static class SPlayerPrefs
     public static void DeleteAll() => PlayerPrefs.DeleteAll();
     public static void Save() => PlayerPrefs.Save();
     public static void SetBool(string key, bool value) => PlayerPrefs.SetInt(key, value ? 1 : 0);
+    public static bool GetBool(string key) => PlayerPrefs.GetInt(key) == 1;
     public static int GetInt(string key, int defaultValue) => PlayerPrefs.GetInt(key, defaultValue);
     public static void SetInt(string key, int value) => PlayerPrefs.SetInt(key, value);
     public static float GetFloat(string key, float defaultValue) => PlayerPrefs.GetFloat(key, defaultValue);

@@ -57,6 +57,9 @@ public class CanvasTests : Play
         Assert.True(Shown("Tool3"));
         Run("click BagButton");
         Assert.Equal("1", CountOf("Plank"));
+        OnCamera<BotsSpaun>().maxEnemySpawned = 1;
+        Run("click CloseBag", "wait 110");
+        Assert.Equal(1, Count("Enemies"));
     }
 
     [Fact]
@@ -76,6 +79,12 @@ public class CanvasTests : Play
         Transform dropped = Find("Enviropment").transform.GetChild(things);
         Assert.Equal("Wood", dropped.name);
         Assert.Equal(1f, dropped.position.x, 3);
+        Run("click Drop", "click Drop", "click Drop", "click Drop", "click CloseBag");
+        PlayerState.AddTree(3);
+        Run("click BagButton", "click CloseBag", "click CraftButton", "click MetalRecipe", "click MetalRecipe", "click CloseCraft", "click BagButton");
+        Assert.Equal("3", CountOf("Wood"));
+        Run("click CloseBag", "click CraftButton", "click PlankRecipe", "click CloseCraft", "click BagButton");
+        Assert.Equal("Plank", Find("Slot4").transform.GetChild(1).GetComponent<Image>().sprite.name);
         Bag bag = OnCamera<SaveGame>().bag;
         foreach (GameObject item in bag.Objects)
             bag.AddToBag(item);

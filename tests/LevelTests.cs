@@ -144,6 +144,10 @@ public class LevelTests : Play
         Run("wait 800");
         Assert.True(PlayerState.GetHealth() > 0);
         Assert.Equal(1, Count("Enemies"));
+        OnCamera<BotsSpaun>().maxEnemySpawned = 10;
+        OnCamera<BotsSpaun>().timeToSpaun = 0;
+        Run("wait 9");
+        Assert.Contains(2, Find("Enemies").transform.Cast<Transform>().Select(t => t.GetComponent<EnemyController>().enemyType));
     }
 
     [Fact]
