@@ -20,11 +20,11 @@ public class ButtonUp : MonoBehaviour, IPointerDownHandler, IPointerUpHandler {
     public void OnPointerDown(PointerEventData eventData)
     {
         // Any other name sends nothing on press, yet release still sends Move(0).
-        if (gameObject.name.ToString() == "ButtonLeft")
+        if (gameObject.name == "ButtonLeft")
         {
             pm.Move(-1);
         }
-        else if(gameObject.name.ToString() == "ButtonRight")
+        else if(gameObject.name == "ButtonRight")
         {
 
             pm.Move(1);

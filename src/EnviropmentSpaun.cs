@@ -127,7 +127,7 @@ public class EnviropmentSpaun : MonoBehaviour
     public void Spaun(GameObject g)
     {
         int how = UnityEngine.Random.Range(0, 2);
-        float halfWidth = (float)groundWidth / 2f;
+        float halfWidth = groundWidth / 2f;
         float x1 = UnityEngine.Random.Range(15f, halfWidth);
         float x = player.transform.position.x + (how == 1 ? x1 : -x1);
         if (x <= -halfWidth || x >= halfWidth)
@@ -135,7 +135,7 @@ public class EnviropmentSpaun : MonoBehaviour
             Spaun(g);
             return;
         }
-        envirList.Add(Instantiate(g, new Vector3(Mathf.RoundToInt(x) + UnityEngine.Random.Range(-0.1f, 0.1f), -3f + (float)g.transform.localScale.y / 2f + 0.5f, 0.2f), new Quaternion(), EnviropmentTransform));
+        envirList.Add(Instantiate(g, new Vector3(Mathf.RoundToInt(x) + UnityEngine.Random.Range(-0.1f, 0.1f), -3f + g.transform.localScale.y / 2f + 0.5f, 0.2f), new Quaternion(), EnviropmentTransform));
     }
 
     private void RefreshGround()
@@ -176,7 +176,7 @@ public class EnviropmentSpaun : MonoBehaviour
     public void Load(string scenIDstr)
     {
 
-        int curCountEnvir = (PlayerPrefs.GetInt(scenIDstr + "curCountEnvir"));
+        int curCountEnvir = PlayerPrefs.GetInt(scenIDstr + "curCountEnvir");
         for (int i = 0; i < curCountEnvir; i++)
         {
             GameObject prefab;
@@ -252,10 +252,10 @@ public class EnviropmentSpaun : MonoBehaviour
             Instantiate(prefab, new Vector3(PlayerPrefs.GetFloat(scenIDstr + "envir" + i + "PosX"), PlayerPrefs.GetFloat(scenIDstr + "envir" + i + "PosY"), PlayerPrefs.GetFloat(scenIDstr + "envir" + i + "PosZ")), new Quaternion(), this.EnviropmentTransform);
         }
 
-        curCountEnvir = (PlayerPrefs.GetInt(scenIDstr + "curCountGround"));
+        curCountEnvir = PlayerPrefs.GetInt(scenIDstr + "curCountGround");
         for (int i = 0; i < curCountEnvir; i++)
         {
-            isGroundDelete[i] = (PlayerPrefs.GetInt(scenIDstr + "ground" + i) == 1 ? true : false);
+            isGroundDelete[i] = PlayerPrefs.GetInt(scenIDstr + "ground" + i) == 1;
         }
         RefreshGround();
     }

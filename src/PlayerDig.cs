@@ -81,7 +81,7 @@ public class PlayerDig : MonoBehaviour
             marker.enabled = true;
             if (digO != null)
             {
-                float tmp = (float)digO.GetHealth() * 200f / 4f;
+                float tmp = digO.GetHealth() * 200f / 4f;
                 marker.color = new Color(1f, 1f, 0f, 1 - tmp / 255);
             }
             marker.rectTransform.anchoredPosition = transform.position;

@@ -69,8 +69,8 @@ public class PlayerTorch : MonoBehaviour {
     {
         int sceneIndex = SceneManager.GetActiveScene().buildIndex;
         string key = sceneIndex.ToString();
-        isTorchActive = PlayerPrefs.GetInt(key + "IsTorchActive") == 1 ? true : false;
-        isTorchHave = PlayerPrefs.GetInt(key + "IsTorchHave") == 1 ? true : false;
+        isTorchActive = PlayerPrefs.GetInt(key + "IsTorchActive") == 1;
+        isTorchHave = PlayerPrefs.GetInt(key + "IsTorchHave") == 1;
         gameObject.SetActive(isTorchActive);
         TorchButton.SetActive(isTorchHave);
         TorchButton.GetComponent<Outline>().enabled = isTorchActive;

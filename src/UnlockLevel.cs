@@ -57,7 +57,7 @@ public class UnlockLevel : MonoBehaviour
         {
             lockLevelButton[i] = levels[i].GetComponentInChildren<Button>();
             lockLevelImages[i] = lockLevelButton[i].GetComponent<Image>();
-            isUnLock[i] = (PlayerPrefs.GetInt("levelLock" + i.ToString()).ToString() == "0") ? false : true;
+            isUnLock[i] = PlayerPrefs.GetInt("levelLock" + i.ToString()) != 0;
             levelImages[i] = levels[i].GetComponentInChildren<Image>();
             continueButton[i] = levels[i].GetComponentsInChildren<Button>()[1];
             newGameButton[i] = levels[i].GetComponentsInChildren<Button>()[3];
@@ -128,7 +128,7 @@ public class UnlockLevel : MonoBehaviour
         int bb = 1;
         if (!isUnLock[id])
             bb = 0;
-        PlayerPrefs.SetInt("levelLock" + (id).ToString(), bb);
+        PlayerPrefs.SetInt("levelLock" + id.ToString(), bb);
         Refresh();
     }
 }
