@@ -47,8 +47,7 @@ public class PlayerBuild : MonoBehaviour
         {
             if (EventSystem.current.currentSelectedGameObject != null) return;
             timer = 0f;
-            Vector3 mousePos1 = Input.mousePosition;
-            Vector3 mousePos = Camera.main.ScreenToWorldPoint(mousePos1);
+            Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Vector3 mousePosFinal = new Vector3(Mathf.RoundToInt(mousePos.x), Mathf.RoundToInt(mousePos.y), 0.09f);
             if (Mathf.Abs(transform.position.x - mousePosFinal.x) < 4)
             {

@@ -81,8 +81,7 @@ public class PlayerDig : MonoBehaviour
             marker.enabled = true;
             if (digO != null)
             {
-                float tmp = digO.GetHealth() * 200f / 4f;
-                marker.color = new Color(1f, 1f, 0f, 1 - tmp / 255);
+                marker.color = new Color(1f, 1f, 0f, 1 - digO.GetHealth() * 200f / 4f / 255);
             }
             marker.rectTransform.anchoredPosition = transform.position;
         }
