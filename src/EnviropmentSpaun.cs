@@ -92,16 +92,16 @@ public class EnviropmentSpaun : MonoBehaviour
         float halfWidth = groundWidth;
         float x = UnityEngine.Random.Range(5f, halfWidth) - halfWidth / 2;
         x = Mathf.RoundToInt(x);
-        bool f = false;
+        bool isOccupied = false;
         for (int i = 0; i < EnviropmentTransform.childCount; i++)
         {
             if (occupPos[i] == x)
             {
                 Spaun(obj, z);
-                f = true;
+                isOccupied = true;
             }
         }
-        if (!f)
+        if (!isOccupied)
         {
             envirList.Add(Instantiate(obj, new Vector3(x + UnityEngine.Random.Range(-0.1f, 0.1f), -2.5f, z), new Quaternion(), EnviropmentTransform));
             occupPos[occupCounter - 1] = (int)x;

@@ -9,9 +9,9 @@ public class SelectMenu : MonoBehaviour
 
     void Start()
     {
-        foreach (var VARIABLE in Menus)
+        foreach (var menu in Menus)
         {
-            VARIABLE.SetActive(false);
+            menu.SetActive(false);
         }
 
         Menus[0].SetActive(true);
@@ -26,9 +26,9 @@ public class SelectMenu : MonoBehaviour
 
     public void SetActiveMenu(int idMenu)
     {
-        foreach (var VARIABLE in Menus)
+        foreach (var menu in Menus)
         {
-            VARIABLE.SetActive(false);
+            menu.SetActive(false);
         }
 
         Menus[idMenu].SetActive(true);

@@ -125,10 +125,10 @@ public class UnlockLevel : MonoBehaviour
     public void Unlock(int id)
     {
         isUnLock[id] = !isUnLock[id];
-        int bb = 1;
+        int levelLock = 1;
         if (!isUnLock[id])
-            bb = 0;
-        PlayerPrefs.SetInt("levelLock" + id.ToString(), bb);
+            levelLock = 0;
+        PlayerPrefs.SetInt("levelLock" + id.ToString(), levelLock);
         Refresh();
     }
 }
