@@ -13,7 +13,7 @@ public class UpdateSlider : MonoBehaviour
 
 
     // Use this for initialization
-    void Awawke()
+    void Awake()
     {
     }
 
